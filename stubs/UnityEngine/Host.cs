@@ -13,7 +13,7 @@ namespace UnityEngine
 		public const int FrameMilliseconds = 20;
 		public static readonly List<GameObject> Objects = new List<GameObject> ();
 		internal static bool Loading;
-		static long Now;
+		internal static long Now;
 		static readonly List<Call> Calls = new List<Call> ();
 
 		class Call

@@ -29,8 +29,13 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>
+	/// A blank placeholder clip that lasts one second.
+	/// </summary>
 	public class AudioClip : Object
 	{
+		public float length = 1f;
+
 		public AudioClip (string name)
 		{
 			this.name = name;
@@ -40,8 +45,18 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		AudioClip current;
+		bool playing;
+		long started;
+		public bool loop;
 
-		public bool isPlaying { get; private set; }
+		/// <summary>
+		/// A sound plays for its clip's length (a second without a clip); a looping one until it
+		/// is paused.
+		/// </summary>
+		public bool isPlaying
+		{
+			get { return playing && (loop || Host.Now - started < (current == null ? 1f : current.length) * 1000); }
+		}
 
 		/// <summary>
 		/// Setting the clip stops what was playing.
@@ -51,18 +66,19 @@ namespace UnityEngine
 			get { return current; }
 			set {
 				current = value;
-				isPlaying = false;
+				playing = false;
 			}
 		}
 
 		public void Play ()
 		{
-			isPlaying = true;
+			playing = true;
+			started = Host.Now;
 		}
 
 		public void Pause ()
 		{
-			isPlaying = false;
+			playing = false;
 		}
 	}
 

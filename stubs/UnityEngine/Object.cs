@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine: objects, components and transforms, with only the members that the
 // game's scripts and the player example call. Written from those callers, not from Unity's code.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -108,9 +110,24 @@ namespace UnityEngine
 			return default (T);
 		}
 
+		public Component GetComponent (Type type)
+		{
+			return Components.Find (type.IsInstanceOfType);
+		}
+
+		public T[] GetComponents<T> ()
+		{
+			return Components.OfType<T> ().ToArray ();
+		}
+
 		public T AddComponent<T> () where T : Component, new ()
 		{
-			T component = new T ();
+			return (T)AddComponent (typeof (T));
+		}
+
+		public Component AddComponent (Type componentType)
+		{
+			Component component = (Component)Activator.CreateInstance (componentType);
 			component.gameObject = this;
 			Components.Add (component);
 			return component;
