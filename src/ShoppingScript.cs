@@ -50,7 +50,7 @@ public class ShoppingScript : MonoBehaviour {
 		// holds still while an item is moving.
 		if (AllowMoveCamera && !IsItemMoving) 
 		{
-			if (Vector2.Distance (transform.position, new Vector2 (26f, 0f)) > 0.1f) 
+			if (Vector2.Distance (Camera.main.transform.position, new Vector2 (26f, 0f)) > 0.1f) 
 			{
 				// z stays at -10 so the camera keeps its depth.
 				Camera.main.transform.position = Vector3.MoveTowards (Camera.main.transform.position, new Vector3 (26f, 0f, -10f), 5f * Time.deltaTime);
@@ -63,7 +63,7 @@ public class ShoppingScript : MonoBehaviour {
 
 		if (AllowMoveCameraBack && !IsItemMoving) 
 		{
-			if (Vector2.Distance (transform.position, new Vector2 (0f, 0f)) > 0.1f) 
+			if (Vector2.Distance (Camera.main.transform.position, new Vector2 (0f, 0f)) > 0.1f) 
 			{
 				Camera.main.transform.position = Vector3.MoveTowards (Camera.main.transform.position, new Vector3 (0f, 0f, -10f), 5f * Time.deltaTime);
 			}

@@ -81,6 +81,7 @@ public class WithdrawScript : MonoBehaviour {
 		InstArrowKeypad.SetActive (false);
 		AllowKeypad = false;
 		IsCardInserted = false;
+		IsWithdraw = false;
 		InstArrowCard.SetActive (true);
 		DummyKeypad.SetActive (true);
 		Receipt.SetActive (false);
