@@ -43,6 +43,16 @@ public static class Player
 		if (words.Length == 0) {
 			return true;
 		}
+		try {
+			return Run (words);
+		} catch (Exception e) when (e is FormatException || e is InvalidCastException || e is IndexOutOfRangeException) {
+			Console.WriteLine ("Cannot run: " + line);
+			return true;
+		}
+	}
+
+	static bool Run (string[] words)
+	{
 		GameObject target = words.Length > 1 && "type tap drag".Contains (words [0]) ? Find (words [1]) : null;
 		switch (words [0]) {
 		case "quit":
