@@ -53,7 +53,6 @@ public static class Player
 
 	static bool Run (string[] words)
 	{
-		GameObject target = words.Length > 1 && "type tap drag".Contains (words [0]) ? Find (words [1]) : null;
 		switch (words [0]) {
 		case "quit":
 			return false;
@@ -67,14 +66,15 @@ public static class Player
 			Input.Release ();
 			break;
 		case "type":
-			target?.GetComponent<InputField> ().text = words.Length > 2 ? words [2] : string.Empty;
+			Find (words [1])?.GetComponent<InputField> ().text = words.Length > 2 ? words [2] : string.Empty;
 			break;
 		case "tap":
-			Input.Press (Point (target));
-			Call (target, "OnMouseDown", null);
+			GameObject tapped = Find (words [1]);
+			Input.Press (Point (tapped));
+			Call (tapped, "OnMouseDown", null);
 			break;
 		case "drag":
-			Input.Move (Point (target));
+			Input.Move (Point (Find (words [1])));
 			break;
 		default:
 			Call (Find (words [0]), words.Length > 1 ? words [1] : string.Empty, words.Length > 2 ? words [2] : null);

@@ -213,7 +213,7 @@ public static class Scenes
 	/// Sets a serialized field of the object's script by name, as Unity's serializer does: a
 	/// field of a component type gets that component of the given object.
 	/// </summary>
-	public static void Set (GameObject target, string field, object value)
+	static void Set (GameObject target, string field, object value)
 	{
 		foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour> ()) {
 			FieldInfo info = script.GetType ().GetField (field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
