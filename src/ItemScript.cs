@@ -63,8 +63,10 @@ public class ItemScript : MonoBehaviour
 			}
 		}
 
-		// Releasing before reaching the cart discards the item without charging for it.
+		// Releasing before reaching the cart discards the item without charging for it, and frees
+		// the shop again.
 		if (Input.GetMouseButtonUp (0) && !IsAddedToCart) {
+			SCR.IsItemMoving = false;
 			Destroy (gameObject);
 		}
 

@@ -104,14 +104,14 @@ public class AtmShopTests : GameTest
 		Assert.Equal ("80", TextOf ("CoinsUI"));
 		Assert.True (apple.transform.position.y < -2f);
 
+		Play ("tap BallShelf", "drag AppleShelf", "release");
+		Assert.Null (Shown ("Ball(Clone)"));
+		Assert.Equal (80, PlayerPrefs.GetInt ("Balance"));
+
 		Play ("ShoppingPanel MoveForward true", "wait 6");
 		Assert.Equal (26f, Camera.main.transform.position.x, 0);
 		Play ("ShoppingPanel MoveBack true", "wait 6");
 		Assert.Equal (0f, Camera.main.transform.position.x, 0);
-
-		Play ("tap BallShelf", "drag AppleShelf", "release");
-		Assert.Null (Shown ("Ball(Clone)"));
-		Assert.Equal (80, PlayerPrefs.GetInt ("Balance"));
 
 		Play ("ShoppingPanel GoToATM");
 		Assert.Equal (1080, Screen.width);
