@@ -69,7 +69,12 @@ public static class Player
 			Find (words [1])?.GetComponent<InputField> ().text = words.Length > 2 ? words [2] : string.Empty;
 			break;
 		case "tap":
+			// As in the engine, only an object on screen gets the tap.
 			GameObject tapped = Find (words [1]);
+			if (tapped != null && !tapped.activeInHierarchy) {
+				Console.WriteLine (tapped.name + " is not on screen");
+				break;
+			}
 			Input.Press (Point (tapped));
 			Call (tapped, "OnMouseDown", null);
 			break;

@@ -123,9 +123,11 @@ public class AtmShopTests : GameTest
 	[Fact]
 	public void ShelfThatTheBalanceDoesNotCoverShowsTheNoCashPanel ()
 	{
-		Play ("MainMenuPanel Play", "LevelSelectionPanel Shopping", "tap AppleShelf");
+		PlayerPrefs.SetInt ("Balance", 30);
+		Play ("MainMenuPanel Play", "LevelSelectionPanel Shopping", "tap BallShelf");
 		Assert.NotNull (Shown ("NoCash"));
 		Assert.Null (Shown ("ShoppingLevel"));
-		Assert.Null (Shown ("Apple(Clone)"));
+		Play ("tap AppleShelf");
+		Assert.DoesNotContain (Host.Objects, go => go.name == "Apple(Clone)");
 	}
 }

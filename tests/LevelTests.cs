@@ -106,7 +106,7 @@ public class LevelTests : GameTest
 		Assert.Null (Shown ("Check"));
 		Player.Wait (2);
 		Assert.Null (Shown ("TextGiven"));
-		Assert.NotNull (Shown ("Customer"));
+		Assert.Null (Shown ("Customer").GetComponent<Animator> ().State);
 		Player.Wait (3);
 		Assert.NotNull (Shown ("Check"));
 	}

@@ -89,7 +89,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Tells the scripts of root and its children whose active state in the hierarchy changed:
-		/// Awake the first time, then OnEnable, or OnDisable.
+		/// Awake the first time, then OnEnable, or OnDisable. An animator that becomes active again
+		/// starts from no state, as before its first Play.
 		/// </summary>
 		internal static void Refresh (GameObject root)
 		{
@@ -102,6 +103,11 @@ namespace UnityEngine
 					continue;
 				}
 				go.Notified = active;
+				if (active) {
+					foreach (Animator animator in go.Components.OfType<Animator> ()) {
+						animator.State = null;
+					}
+				}
 				foreach (MonoBehaviour script in go.Components.OfType<MonoBehaviour> ().ToList ()) {
 					if (active && !script.Awoken) {
 						script.Awoken = true;

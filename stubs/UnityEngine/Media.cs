@@ -87,7 +87,7 @@ namespace UnityEngine
 	/// </summary>
 	public class Animator : Behaviour
 	{
-		public string State { get; private set; }
+		public string State { get; internal set; }
 
 		public void Play (string stateName)
 		{
