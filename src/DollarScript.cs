@@ -4,6 +4,7 @@ public class DollarScript : MonoBehaviour
 {
 	private GameObject WithdrawPanel;
 	private bool IsSoundOn;
+	private bool IsTapped;
 	private void Start () 
 	{
 		WithdrawPanel = GameObject.FindGameObjectWithTag ("WithdrawPanel");
@@ -20,8 +21,13 @@ public class DollarScript : MonoBehaviour
 		{
 			gameObject.GetComponent<AudioSource> ().Play();
 		}
-		// Requires an active object tagged WithdrawPanel at Start, otherwise this call fails.
-		WithdrawPanel.GetComponent<WithdrawScript> ().OnCashTap ();
+		// Requires an active object tagged WithdrawPanel at Start, otherwise this call fails. A note
+		// is counted once, however often it is tapped before it goes.
+		if (!IsTapped)
+		{
+			WithdrawPanel.GetComponent<WithdrawScript> ().OnCashTap ();
+		}
+		IsTapped = true;
 		Destroy (gameObject, 1f);
 	}
 	public void SelfDestroy ()

@@ -69,6 +69,8 @@ public class GetMoneyLockerScript : MonoBehaviour
 	}
 	public void GoBack ()
 	{
+		// Cancels any pending steps so none of them fire after the panel is hidden.
+		CancelInvoke ();
 		Locker.GetComponent<Image> ().overrideSprite = LockerClosedSprite;
 		Key.SetActive (false);
 		// Resets the key's size and position, which the opening animation may have changed, so the
@@ -96,8 +98,9 @@ public class GetMoneyLockerScript : MonoBehaviour
 		Money.GetComponent<Animator> ().Play ("GetMoneyOut");
 		IsMoneyDrawn = true;
 		InstHand.SetActive (false);
-		// The round completes only once both items are taken, in either order.
-		if (IsMoneyDrawn && IsGoldDrawn)
+		// The round completes only once both items are taken, in either order, and not again while
+		// it goes back.
+		if (IsMoneyDrawn && IsGoldDrawn && !IsInvoking ("GoBack"))
 		{
 			Instantiate (LevelEndParticles, new Vector2 (0f, 4.5f), Quaternion.identity);
 			LevelComplete ();
@@ -114,7 +117,7 @@ public class GetMoneyLockerScript : MonoBehaviour
 		IsGoldDrawn = true;
 		InstHand.SetActive (false);
 		// Same check as OnTapMoney.
-		if (IsMoneyDrawn && IsGoldDrawn)
+		if (IsMoneyDrawn && IsGoldDrawn && !IsInvoking ("GoBack"))
 		{
 			Instantiate (LevelEndParticles, new Vector2 (0f, 4.5f), Quaternion.identity);
 			LevelComplete ();

@@ -110,18 +110,19 @@ public class HowtoCreditScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// First press switches from card digits to bill amount; later presses print the receipt only
-	/// once an amount has been typed.
+	/// First press, once the right card digits unlock it, switches from card digits to bill amount;
+	/// a later press prints the receipt once, after an amount has been typed.
 	/// </summary>
 	public void Enter ()
 	{
-		if (!IsInputAmount) {
+		if (!IsInputAmount && AllowEnter) {
 			ButtonEnter.GetComponent<Animator> ().Play ("InputButtonIdle");
 			ScreenInst.text = "Enter bill amount";
 			InputDigit = string.Empty;
 			InputScreen.text = "$ 0.0";
 			IsInputAmount = true;
-		} else if (InputScreen.text != "$ 0.0") {
+			AllowEnter = false;
+		} else if (IsInputAmount && InputScreen.text != "$ 0.0" && !Receipt.activeSelf) {
 			GenerateReceipt ();
 			Stapler.SetActive (true);
 			AllowTapStapler = true;
@@ -316,6 +317,7 @@ public class HowtoCreditScript : MonoBehaviour
 		StaplerPin.SetActive (false);
 
 		AllowTapCard = true;
+		AllowEnter = false;
 		IsInputAmount = false;
 		InputDigit = string.Empty;
 		InputAmount = string.Empty;

@@ -68,6 +68,8 @@ public class PutMoneyLockerScript : MonoBehaviour {
 
 	public void GoBack ()
 	{
+		// Cancels any pending steps so none of them fire after the panel is hidden.
+		CancelInvoke ();
 		Locker.GetComponent<Image> ().overrideSprite = LockerClosedSprite;
 		Key.SetActive (false);
 		// Puts the key, money and gold back at their starting size and positions, so the panel
@@ -92,8 +94,9 @@ public class PutMoneyLockerScript : MonoBehaviour {
 		Money.GetComponent<Animator> ().Play ("PutMoneyIn");
 		IsMoneyIn = true;
 		InstHand.SetActive (false);
-		// Completion fires only on whichever of the two taps comes second.
-		if (IsMoneyIn && IsGoldIn) 
+		// Completion fires only on whichever of the two taps comes second, and not again while the
+		// round goes back.
+		if (IsMoneyIn && IsGoldIn && !IsInvoking ("GoBack")) 
 		{
 			Instantiate (LevelEndParticles, new Vector2 (0f, 4.5f), Quaternion.identity);
 			LevelComplete ();
@@ -111,7 +114,7 @@ public class PutMoneyLockerScript : MonoBehaviour {
 		GoldBag.GetComponent<Animator> ().Play ("PutGoldIn");
 		IsGoldIn = true;
 		InstHand.SetActive (false);
-		if (IsMoneyIn && IsGoldIn) 
+		if (IsMoneyIn && IsGoldIn && !IsInvoking ("GoBack")) 
 		{
 			Instantiate (LevelEndParticles, new Vector2 (0f, 4.5f), Quaternion.identity);
 			LevelComplete ();

@@ -63,7 +63,9 @@ public class LevelTests : GameTest
 	[InlineData ("PutMoneyLocker", "OnTapMoney", "OnTapGold")]
 	public void KeyOpensTheLockerAndBothMoneyAndGoldFinish (string level, string first, string second)
 	{
-		Play ("MainMenuPanel Play", "LevelSelectionPanel " + level, level + "Panel OnTapKey");
+		Play ("MainMenuPanel Play", "LevelSelectionPanel " + level, level + "Panel OnTapKey", level + "Panel GoBack", "LevelSelectionPanel " + level, "wait 2.5");
+		Assert.NotNull (Shown ("Key"));
+		Play (level + "Panel OnTapKey");
 		Player.Wait (2.4);
 		Assert.Null (Shown ("Money"));
 		Player.Wait (0.1);
@@ -71,7 +73,7 @@ public class LevelTests : GameTest
 		Assert.Equal ("LockerOpenSprite", Sprite ("Locker"));
 		Play (level + "Panel " + first);
 		Assert.Null (Shown ("LevelEndParticles(Clone)"));
-		Play (level + "Panel " + second);
+		Play (level + "Panel " + second, level + "Panel " + second);
 		Assert.NotNull (Shown ("LevelEndParticles(Clone)"));
 		Player.Wait (5);
 		Assert.Equal ("100", TextOf ("CoinsUI"));
@@ -124,6 +126,8 @@ public class LevelTests : GameTest
 		Play ("HowToCreditPanel Enter", "wait 1", "HowToCreditPanel OnTapStapler", "wait 3");
 		Assert.Equal ("CardMachine", Shown ("Receipt").transform.parent.gameObject.name);
 		Assert.NotNull (Shown ("StaplerPin"));
+		Play ("HowToCreditPanel Enter", "HowToCreditPanel OnTapStapler");
+		Assert.False (Shown ("Stapler").GetComponent<AudioSource> ().isPlaying);
 		Play ("HowToCreditPanel OnTapStamp", "wait 3");
 		Assert.NotNull (Shown ("StampOnReceipt"));
 		Play ("HowToCreditPanel OnClipTap", "wait 3");
@@ -137,7 +141,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void CardPaymentIgnoresDigitsBeforeTheCardPastFourAndAnEmptyAmount ()
+	public void CardPaymentIgnoresDigitsBeforeTheCardPastFourWrongDigitsAndAnEmptyAmount ()
 	{
 		Play ("MainMenuPanel Play", "LevelSelectionPanel HowToCredit", "HowToCreditPanel AddDigit 5", "HowToCreditPanel OnCardTap");
 		Assert.Equal (string.Empty, TextOf ("InputScreen"));
@@ -145,8 +149,16 @@ public class LevelTests : GameTest
 			Play ("HowToCreditPanel AddDigit " + digit);
 		}
 		Assert.Equal ("1234", TextOf ("InputScreen"));
-		Play ("HowToCreditPanel Clear", "HowToCreditPanel AddDigit 5");
+		Play ("HowToCreditPanel Clear", "HowToCreditPanel AddDigit 5", "HowToCreditPanel Enter");
 		Assert.Equal ("5", TextOf ("InputScreen"));
+		foreach (int digit in new [] { 4, 2, 1 }) {
+			Play ("HowToCreditPanel AddDigit " + digit);
+		}
+		Play ("HowToCreditPanel GoBack", "LevelSelectionPanel HowToCredit", "HowToCreditPanel OnCardTap", "HowToCreditPanel Enter");
+		Assert.Equal ("Enter last 4 digits", TextOf ("ScreenInst"));
+		foreach (int digit in new [] { 5, 4, 2, 1 }) {
+			Play ("HowToCreditPanel AddDigit " + digit);
+		}
 		Play ("HowToCreditPanel Enter", "HowToCreditPanel Enter");
 		Assert.Null (Shown ("Receipt"));
 		Play ("HowToCreditPanel AddDigit 7", "HowToCreditPanel Clear");

@@ -130,6 +130,11 @@ namespace UnityEngine
 			Calls.RemoveAll (c => c.Owner == owner);
 		}
 
+		internal static bool Pending (MonoBehaviour owner, string method)
+		{
+			return Calls.Exists (c => c.Owner == owner && c.Method == method);
+		}
+
 		internal static void Remove (GameObject go)
 		{
 			if (go == null || go.Destroyed) {

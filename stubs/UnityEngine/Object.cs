@@ -68,6 +68,11 @@ namespace UnityEngine
 		{
 			Host.Cancel (this);
 		}
+
+		public bool IsInvoking (string methodName)
+		{
+			return Host.Pending (this, methodName);
+		}
 	}
 
 	public class GameObject : Object
