@@ -155,7 +155,7 @@ public class PutMoneyLockerScript : MonoBehaviour {
 
 	void SpawnRewardCoin ()
 	{
-		GameObject Coin = Instantiate (RewardCoin, Vector2.zero, Quaternion.identity) as GameObject;
+		GameObject Coin = Instantiate (RewardCoin, Vector2.zero, Quaternion.identity);
 		// worldPositionStays is false, so the coin sits at the centre of this panel.
 		Coin.transform.SetParent (transform, false);
 	}

@@ -268,7 +268,7 @@ public class WithdrawScript : MonoBehaviour {
 	{
 		if (Amount > 0) 
 		{
-			GameObject DollarClone = Instantiate (Dollar, Dollar.GetComponent<RectTransform> ().anchoredPosition, Quaternion.identity) as GameObject;
+			GameObject DollarClone = Instantiate (Dollar, Dollar.GetComponent<RectTransform> ().anchoredPosition, Quaternion.identity);
 			DollarClone.transform.SetParent (gameObject.transform);
 			DollarClone.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (-110f, -195f);
 			Amount -= 100;
