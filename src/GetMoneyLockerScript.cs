@@ -80,10 +80,10 @@ public class GetMoneyLockerScript : MonoBehaviour
 		Key.SetActive (true);
 		IsMoneyDrawn = false;
 		IsGoldDrawn = false;
-		Money.GetComponent<RectTransform> ().localScale = new Vector2(1f, 1f);
+		Money.GetComponent<RectTransform> ().localScale = Vector2.one;
 		Money.GetComponent<RectTransform> ().anchoredPosition = new Vector2(-39f, 88f);
 		Money.SetActive (false);
-		GoldBag.GetComponent<RectTransform> ().localScale = new Vector2(1f, 1f);
+		GoldBag.GetComponent<RectTransform> ().localScale = Vector2.one;
 		GoldBag.GetComponent<RectTransform> ().anchoredPosition = new Vector2(-39f, 279f);
 		GoldBag.SetActive (false);
 		InstHand.SetActive (false);

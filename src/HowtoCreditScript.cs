@@ -266,7 +266,7 @@ public class HowtoCreditScript : MonoBehaviour
 		Receipt.SetActive (false);
 		Receipt.transform.SetParent (transform);
 		Receipt.transform.SetAsFirstSibling ();
-		Receipt.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (0, 0);
+		Receipt.GetComponent<RectTransform> ().anchoredPosition = Vector2.zero;
 		StampOnReceipt.SetActive (false);
 		StaplerPin.SetActive (false);
 
@@ -312,7 +312,7 @@ public class HowtoCreditScript : MonoBehaviour
 		Receipt.SetActive (false);
 		Receipt.transform.SetParent (transform);
 		Receipt.transform.SetAsFirstSibling ();
-		Receipt.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (0, 0);
+		Receipt.GetComponent<RectTransform> ().anchoredPosition = Vector2.zero;
 		StampOnReceipt.SetActive (false);
 		StaplerPin.SetActive (false);
 

@@ -63,7 +63,7 @@ public class ShoppingScript : MonoBehaviour {
 
 		if (AllowMoveCameraBack && !IsItemMoving) 
 		{
-			if (Vector2.Distance (Camera.main.transform.position, new Vector2 (0f, 0f)) > 0.1f) 
+			if (Vector2.Distance (Camera.main.transform.position, Vector2.zero) > 0.1f) 
 			{
 				Camera.main.transform.position = Vector3.MoveTowards (Camera.main.transform.position, new Vector3 (0f, 0f, -10f), 5f * Time.deltaTime);
 			}

@@ -73,7 +73,7 @@ public class WithdrawScript : MonoBehaviour {
 	public void StartNewTransaction ()
 	{
 		Card.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (-100f, -277f);
-		Card.GetComponent<RectTransform> ().eulerAngles = new Vector3(0f, 0f, 0f);
+		Card.GetComponent<RectTransform> ().eulerAngles = Vector3.zero;
 		Card.SetActive (true);
 		Card.GetComponent<Animator> ().Play ("CardIdle");
 		Keypad.SetActive (false);

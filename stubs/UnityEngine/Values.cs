@@ -19,6 +19,11 @@ namespace UnityEngine
 			get { return new Vector2 (0f, 0f); }
 		}
 
+		public static Vector2 one
+		{
+			get { return new Vector2 (1f, 1f); }
+		}
+
 		public static implicit operator Vector2 (Vector3 v)
 		{
 			return new Vector2 (v.x, v.y);
