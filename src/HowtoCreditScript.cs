@@ -233,8 +233,8 @@ public class HowtoCreditScript : MonoBehaviour
 
 	void SpawnRewardCoin ()
 	{
-		GameObject RC = Instantiate (RewardCoin, Vector2.zero, Quaternion.identity);
-		RC.transform.SetParent (transform, false);
+		GameObject Coin = Instantiate (RewardCoin, Vector2.zero, Quaternion.identity);
+		Coin.transform.SetParent (transform, false);
 	}
 
 	/// <summary>

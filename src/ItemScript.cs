@@ -17,7 +17,7 @@ public class ItemScript : MonoBehaviour
 	private int Balance;
 	private GameObject Cart, ShoppingPanel, TempParticleOnCart;
 	private bool IsAddedToCart, AllowFollow, IsSoundOn;
-	private ShoppingScript SCR;
+	private ShoppingScript Shopping;
 	public bool AllowMoveToCart;
 	public Vector2 ItemPos;
 
@@ -25,7 +25,7 @@ public class ItemScript : MonoBehaviour
 	{
 		Cart = GameObject.FindGameObjectWithTag ("Cart");
 		ShoppingPanel = GameObject.FindGameObjectWithTag ("ShoppingPanel");
-		SCR = ShoppingPanel.GetComponent<ShoppingScript> ();
+		Shopping = ShoppingPanel.GetComponent<ShoppingScript> ();
 	}
 
 	void Update ()
@@ -34,7 +34,7 @@ public class ItemScript : MonoBehaviour
 		// touched.
 		if (Input.GetMouseButton (0) && !IsAddedToCart) {
 			Debug.Log (IsAddedToCart);
-			SCR.IsItemMoving = true;
+			Shopping.IsItemMoving = true;
 			Ray cameraMouse = Camera.main.ScreenPointToRay (Input.mousePosition);
 			transform.position = new Vector3 (cameraMouse.origin.x, cameraMouse.origin.y, 0);
 
@@ -66,7 +66,7 @@ public class ItemScript : MonoBehaviour
 		// Releasing before reaching the cart discards the item without charging for it, and frees
 		// the shop again.
 		if (Input.GetMouseButtonUp (0) && !IsAddedToCart) {
-			SCR.IsItemMoving = false;
+			Shopping.IsItemMoving = false;
 			Destroy (gameObject);
 		}
 
@@ -79,7 +79,7 @@ public class ItemScript : MonoBehaviour
 				transform.position = Vector2.MoveTowards (transform.position, ItemPos, Time.deltaTime);
 			} else {
 				
-				SCR.IsItemMoving = false;
+				Shopping.IsItemMoving = false;
 				AllowMoveToCart = false;
 			}
 		}

@@ -56,9 +56,9 @@ public class OpenAccountScript : MonoBehaviour
 	void OnLevelCompleted ()
 	{
 		// Counts finished levels for the rating prompt on the level selection panel.
-		int Temp = PlayerPrefs.GetInt ("LevelsPlayed");
-		Temp = Temp + 1;
-		PlayerPrefs.SetInt ("LevelsPlayed", Temp);
+		int LevelsPlayed = PlayerPrefs.GetInt ("LevelsPlayed");
+		LevelsPlayed = LevelsPlayed + 1;
+		PlayerPrefs.SetInt ("LevelsPlayed", LevelsPlayed);
 		Instantiate (LevelEndParticles, new Vector2 (0, 4.5f), Quaternion.identity);
 		Invoke ("SpawnRewardCoin", 0);
 		Invoke ("SpawnRewardCoin", 0.5f);
@@ -69,8 +69,8 @@ public class OpenAccountScript : MonoBehaviour
 
 	void SpawnRewardCoin ()
 	{
-		GameObject RC = Instantiate (RewardCoin, Vector2.zero, Quaternion.identity);
-		RC.transform.SetParent (transform, false);
+		GameObject Coin = Instantiate (RewardCoin, Vector2.zero, Quaternion.identity);
+		Coin.transform.SetParent (transform, false);
 	}
 
 	public void OnButtonNoHit ()
